@@ -28,6 +28,7 @@ public class AnimationEvents : MonoBehaviour
 
     public AnimationEnabler playerManager;
     public int animNumber;
+    public bool _animationIsPlaying;
 
     [Header("FPS Controller Speed")]
     public FirstPersonController FPSController;
