@@ -101,7 +101,9 @@ namespace UnityEngine
 		static float Wrap(float radians)
 		{
 			float degrees = radians * Mathf.Rad2Deg % 360;
-			return degrees < 0 ? degrees + 360 : degrees;
+			if (degrees < 0)
+				degrees += 360;
+			return degrees >= 360 ? 0 : degrees;
 		}
 
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
