@@ -1,0 +1,216 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using UnityStandardAssets.Characters.FirstPerson;
+using UnityStandardAssets.CrossPlatformInput;
+using Xunit;
+
+public class ControlTests : SceneTest
+{
+	static float Axis(string name) => CrossPlatformInputManager.GetAxis(name);
+
+	static void Touch(TouchPhase phase, float x, float y) => Input.touches = new[] { new Touch { phase = phase, position = new Vector2(x, y) } };
+
+	static archJoystick Joystick(archJoystick.JoystickOption type = archJoystick.JoystickOption.Move)
+	{
+		GameObject go = Make("Joystick", typeof(archJoystick));
+		go.transform.position = new Vector3(200, 200, 0);
+		archJoystick j = go.GetComponent<archJoystick>();
+		j.joystickType = type;
+		j.FPSScript = go.AddComponent<FirstPersonController>();
+		j.FPSCamera = go.transform;
+		go.SetActive(true);
+		Engine.Step(0.1f);
+		return j;
+	}
+
+	[Fact]
+	public void JoystickDragSetsAxesWithinRangeAndReleaseRecentres()
+	{
+		var old = new CrossPlatformInputManager.VirtualAxis("Horizontal");
+		CrossPlatformInputManager.RegisterVirtualAxis(old);
+		archJoystick j = Joystick();
+		old.Update(1);
+		Assert.Equal(0, Axis("Horizontal"));
+		j.OnDrag(new PointerEventData { position = new Vector2(250, 200) });
+		Assert.Equal((0.5f, 0f), (Axis("Horizontal"), Axis("Vertical")));
+		j.OnDrag(new PointerEventData { position = new Vector2(200, 500) });
+		Assert.Equal((300f, 0f, 1f), (j.transform.position.y, Axis("Horizontal"), Axis("Vertical")));
+		j.OnPointerUp(new PointerEventData());
+		Assert.Equal((200f, 0f), (j.transform.position.y, Axis("Vertical")));
+
+		j.enableDeadZone = true;
+		j.OnDrag(new PointerEventData { position = new Vector2(220, 200) });
+		Assert.Equal(0, Axis("Horizontal"));
+		j.enabled = false;
+		Assert.False(CrossPlatformInputManager.AxisExists("Horizontal") || CrossPlatformInputManager.AxisExists("Vertical"));
+	}
+
+	[Theory]
+	[InlineData(0f, 150)]
+	[InlineData(1f, 200)]
+	[InlineData(0.5f, 100)]
+	public void JoystickScalesItsRangeByTheCanvasScalerRule(float match, int range)
+	{
+		(Screen.width, Screen.height) = (1080, 1200);
+		archJoystick j = Joystick();
+		j.enabled = false;
+		j.scaleArea = true;
+		j.canvasScaler = j.gameObject.AddComponent<CanvasScaler>();
+		j.canvasScaler.referenceResolution = new Vector2(720, 600);
+		j.canvasScaler.matchWidthOrHeight = match;
+		j.enabled = true;
+		Assert.Equal(range, j.MovementRange);
+	}
+
+	[Fact]
+	public void JoystickSmoothMoveFollowsDeflection()
+	{
+		archJoystick j = Joystick();
+		j.enableSmoothMove = true;
+		j.OnPointerDown(new PointerEventData());
+		j.OnDrag(new PointerEventData { position = new Vector2(200, 250) });
+		Assert.Equal(1f, j.FPSScript.m_WalkSpeed, 3);
+		j.OnPointerUp(new PointerEventData());
+		Assert.Equal(2, j.FPSScript.m_WalkSpeed);
+	}
+
+	[Fact]
+	public void RotateJoystickLevelsTheCameraAfterRelease()
+	{
+		archJoystick j = Joystick(archJoystick.JoystickOption.Rotate);
+		j.stabilize = true;
+		j.transform.localRotation = Quaternion.Euler(40, 0, 0);
+		j.OnPointerUp(new PointerEventData());
+		Engine.Step(0.5f);
+		Assert.Equal(20, j.FPSScript.m_MouseLook.m_CameraTargetRot.eulerAngles.x, 2);
+		Engine.Step(0.6f);
+		Assert.Equal(Quaternion.identity, j.FPSScript.m_MouseLook.m_CameraTargetRot);
+	}
+
+	static archTouchPad Pad(archTouchPad.AxisOption axes)
+	{
+		GameObject go = Make("Pad", typeof(archTouchPad));
+		archTouchPad p = go.GetComponent<archTouchPad>();
+		(p.axesToUse, p.Xsensitivity, p.Ysensitivity, p.Zsensitivity) = (axes, 2, 1, 1);
+		p.FPSScript = go.AddComponent<FirstPersonController>();
+		p.FPSCamera = go.transform;
+		go.SetActive(true);
+		return p;
+	}
+
+	[Fact]
+	public void TouchPadDragSetsNormalisedAxes()
+	{
+		archTouchPad p = Pad(archTouchPad.AxisOption.Both);
+		p.enableSmoothMove = true;
+		Touch(TouchPhase.Began, 100, 100);
+		Engine.Step(0.1f);
+		Touch(TouchPhase.Moved, 160, 180);
+		Engine.Step(0.1f);
+		Assert.Equal(0.832f, Axis("Mouse X"), 3);
+		Assert.Equal(0.555f, Axis("Vertical"), 3);
+		Assert.Equal(2 * 100 / 120f, p.FPSScript.m_WalkSpeed, 3);
+		Touch(TouchPhase.Ended, 160, 180);
+		Engine.Step(0.1f);
+		Assert.Equal((0f, 0f), (Axis("Mouse X"), Axis("Vertical")));
+
+		p.disableOnPoints = true;
+		Touch(TouchPhase.Moved, 160, 180);
+		Engine.Step(0.1f);
+		Assert.Equal(0, Axis("Mouse X"));
+	}
+
+	[Fact]
+	public void TwoFingerTouchPadZoomsAndLevelsTheCamera()
+	{
+		archTouchPad p = Pad(archTouchPad.AxisOption.BothWithTwoFinger);
+		p.stabilize = true;
+		p.transform.localRotation = Quaternion.Euler(30, 0, 0);
+		Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(0, 0) }, new Touch { phase = TouchPhase.Began, position = new Vector2(100, 0) } };
+		Engine.Step(0.1f);
+		Input.touches = new[] { new Touch { phase = TouchPhase.Moved, position = new Vector2(0, 100) }, new Touch { phase = TouchPhase.Stationary, position = new Vector2(100, 0) } };
+		Engine.Step(0.1f);
+		Assert.Equal((0f, 0f, 1f), (Axis("Mouse X"), Axis("Vertical"), Axis("Mouse Y")));
+		Input.touches[0].phase = TouchPhase.Ended;
+		Engine.Step(0.1f);
+		Assert.Equal(0, Axis("Mouse Y"));
+		Input.touches = new Touch[0];
+		Steps(14);
+		Assert.Equal(Quaternion.identity, p.FPSScript.m_MouseLook.m_CameraTargetRot);
+
+		CrossPlatformInputManager.RegisterVirtualAxis(new CrossPlatformInputManager.VirtualAxis("Horizontal"));
+		p.enabled = false;
+		foreach (string axis in new[] { "Mouse X", "Vertical", "Mouse Y", "Horizontal" })
+			Assert.False(CrossPlatformInputManager.AxisExists(axis));
+	}
+
+	[Theory]
+	[InlineData(ControlsToggle.ControlOption.Touchpad, true)]
+	[InlineData(ControlsToggle.ControlOption.Joystick, true)]
+	[InlineData(ControlsToggle.ControlOption.Touchpad, false)]
+	public void ToggleSwitchesBetweenJoystickAndTouchpad(ControlsToggle.ControlOption option, bool disableAxis)
+	{
+		ControlsToggle t = new GameObject("Toggle").AddComponent<ControlsToggle>();
+		(t.controlSetting, t.joystickDisableAxis, t.touchpadDisableAxis) = (option, disableAxis, disableAxis);
+		t.menuToggle = new GameObject("Switch").AddComponent<MaterialUI.SwitchConfig>();
+		t.tutorialScript = new GameObject("Tutorial").AddComponent<TutorialPanel>();
+		t.tutorialScript.pages = new[] { new GameObject("Page 0"), new GameObject("Page 1") };
+		t.buttonsScript = Make("Settings", typeof(MaterialUI.materialUI_OpenPanel)).GetComponent<MaterialUI.materialUI_OpenPanel>();
+		t.buttonsScript.settingButton = new[] { new GameObject("Joystick button"), new GameObject("Touchpad button") };
+		t.joystickCanvas = new GameObject("Joystick canvas");
+		t.touchpadCanvas = new GameObject("Touchpad canvas");
+		t.joysticks = new[] { Joystick().gameObject };
+		t.touchpads = new[] { Pad(archTouchPad.AxisOption.Both).gameObject };
+		t.touchpads[0].GetComponent<archTouchPad>().enabled = false;
+		bool pad = option == ControlsToggle.ControlOption.Touchpad;
+
+		t.Toggle();
+		Assert.Equal(pad, t.menuToggle.isOn);
+		Assert.Equal((!pad, pad), (t.tutorialScript.pages[0].activeSelf, t.tutorialScript.pages[1].activeSelf));
+		Assert.Equal(pad ? 1 : 0, PlayerPrefs.GetInt("changeControls"));
+		Assert.Equal((!pad, pad), (t.joystickCanvas.activeSelf, t.touchpadCanvas.activeSelf));
+		Assert.Equal(!pad || !disableAxis, t.joysticks[0].GetComponent<archJoystick>().enabled);
+		Assert.Equal(pad && disableAxis, t.touchpads[0].GetComponent<archTouchPad>().enabled);
+	}
+
+	[Fact]
+	public void SettingsPanelOpensAndChangesControls()
+	{
+		GameObject go = Make("Settings", typeof(MaterialUI.materialUI_OpenPanel));
+		MaterialUI.materialUI_OpenPanel s = go.GetComponent<MaterialUI.materialUI_OpenPanel>();
+		s.openedPanel = Make("Panel", typeof(MaterialUI.DialogBoxConfig));
+		s.settingToggle = new[] { new GameObject().AddComponent<Toggle>(), new GameObject().AddComponent<Toggle>(), new GameObject().AddComponent<Toggle>() };
+		var buttons = new GameObject("Buttons").transform;
+		s.settingButton = new[] { new GameObject("0"), new GameObject("1"), new GameObject("2") };
+		System.Array.ForEach(s.settingButton, b => b.transform.SetParent(buttons));
+		s.delay = 0.5f;
+		go.SetActive(true);
+
+		s.MouseDown();
+		Assert.True(s.openedPanel.activeSelf);
+		s.openedPanel.SetActive(false);
+		s.ButtonControls(2);
+		Assert.True(s.openedPanel.activeSelf);
+		Steps(5);
+		Assert.True(s.settingToggle[2].isOn);
+		Assert.Equal((2, "0"), (PlayerPrefs.GetInt("changeControls"), buttons.GetChild(2).gameObject.name));
+		Steps(5);
+		Assert.False(s.openedPanel.activeSelf);
+		s.ArraySet(2);
+		Assert.Equal("0", buttons.GetChild(2).gameObject.name);
+		s.ArraySet(1);
+		Assert.Equal("2", buttons.GetChild(2).gameObject.name);
+	}
+
+	[Fact]
+	public void BlockRaycastTouchpadSetsBlocksRaycasts()
+	{
+		BlockRaycastTouchpad b = new GameObject("Pad").AddComponent<BlockRaycastTouchpad>();
+		b.canvasGr = b.gameObject.AddComponent<CanvasGroup>();
+		b.canvDisable();
+		Assert.False(b.canvasGr.blocksRaycasts);
+		b.canvEnable();
+		Assert.True(b.canvasGr.blocksRaycasts);
+	}
+}
