@@ -103,7 +103,7 @@ namespace UnityEngine
 			float degrees = radians * Mathf.Rad2Deg % 360;
 			if (degrees < 0)
 				degrees += 360;
-			return degrees >= 360 ? 0 : degrees;
+			return degrees >= 360 || degrees == 0 ? 0 : degrees;
 		}
 
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
