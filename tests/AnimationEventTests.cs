@@ -6,33 +6,22 @@ using Xunit;
 public class AnimationEventTests : SceneTest
 {
 	[Fact]
-	public void DestroyThisDeactivatesTargetAfterDelayAndRemovesItself()
+	public void DestroyThisDeactivatesTargetOrItselfAfterDelay()
 	{
 		GameObject go = Make("Box", typeof(DestroyObject));
 		DestroyObject d = go.GetComponent<DestroyObject>();
-		d.target = Make("Target");
-		d.target.SetActive(true);
-		d.delay = 0.3f;
-		d.destroyScriptOnStart = true;
+		(d.target, d.delay, d.destroyScriptOnStart, d.destroyOnStart) = (new GameObject("Target"), 0.3f, true, true);
 		go.SetActive(true);
-		d.DestroyThis();
-		Steps(2);
+		Steps(3);
 		Assert.True(d.target.activeSelf);
-		Steps(1);
+		Engine.Step(0.1f);
 		Assert.False(d.target.activeSelf);
-		Assert.True(go.activeSelf);
-		Assert.True(d == null);
-	}
+		Assert.True(go.activeSelf && d == null);
 
-	[Fact]
-	public void DestroyOnStartDeactivatesItsOwnObject()
-	{
-		GameObject go = Make("Box", typeof(DestroyObject));
-		go.GetComponent<DestroyObject>().destroyOnStart = true;
-		go.SetActive(true);
-		Steps(2);
-		Assert.False(go.activeSelf);
-		Assert.NotNull(go.GetComponent<DestroyObject>());
+		DestroyObject own = new GameObject("Own").AddComponent<DestroyObject>();
+		own.DestroyThis();
+		Engine.Step(0.1f);
+		Assert.True(!own.gameObject.activeSelf && own);
 	}
 
 	[Fact]
@@ -60,11 +49,9 @@ public class AnimationEventTests : SceneTest
 	public void ShowLayerSetsLayersAndOverlays()
 	{
 		AnimationEvents e = new GameObject("Events").AddComponent<AnimationEvents>();
-		e.warstwy = new[] { new GameObject("0"), new GameObject("1"), new GameObject("2") };
-		e.nakladkiPietro = new GameObject("Floor");
-		e.nakladkiParter = new GameObject("Ground");
-		string Shown() => string.Concat(e.warstwy[0].activeSelf ? "0" : "", e.warstwy[1].activeSelf ? "1" : "", e.warstwy[2].activeSelf ? "2" : "",
-			e.nakladkiPietro.activeSelf ? "F" : "", e.nakladkiParter.activeSelf ? "G" : "");
+		GameObject[] all = { new GameObject("0"), new GameObject("1"), new GameObject("2"), new GameObject("F"), new GameObject("G") };
+		(e.warstwy, e.nakladkiPietro, e.nakladkiParter) = (all[..3], all[3], all[4]);
+		string Shown() => string.Concat(System.Array.ConvertAll(all, o => o.activeSelf ? o.name : ""));
 		e.ShowLayer(0);
 		Assert.Equal("012", Shown());
 		e.ShowLayer(1);
@@ -115,16 +102,12 @@ public class AnimationEventTests : SceneTest
 	[Fact]
 	public void AnimReloadEndsTheCameraAnimation()
 	{
-		AnimationEnabler manager = new GameObject("Player", typeof(AnimationEnabler)).GetComponent<AnimationEnabler>();
-		GameObject cam = new GameObject("Camera", typeof(Animator), typeof(AnimationEvents));
-		AnimationEvents e = cam.GetComponent<AnimationEvents>();
-		e.playerManager = manager;
-		manager.animatedCameras = new[] { e };
-		manager.compAnimator = new[] { cam.GetComponent<Animator>() };
+		AnimationEnabler manager = Player(1);
+		AnimationEvents e = manager.animatedCameras[0];
 		manager.animButtonPress(0);
 		Assert.True(e._animationIsPlaying);
 		e.animReload();
-		Assert.False(e._animationIsPlaying || cam.GetComponent<Animator>().enabled);
+		Assert.False(e._animationIsPlaying || manager.compAnimator[0].enabled);
 	}
 
 	[Fact]

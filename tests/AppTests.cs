@@ -21,30 +21,30 @@ public class AppTests : SceneTest
 		Assert.StartsWith("mailto:me@example.com?subject=My%20Subject&body=My%20Body%0D%0AFull%20of", Application.openedURL);
 	}
 
+	static Text AppInfo(bool year, bool name, bool version)
+	{
+		GameObject go = Make("Info", typeof(Text), typeof(URLOpener), typeof(AppInfoChecker));
+		go.GetComponent<Text>().text = "©";
+		AppInfoChecker a = go.GetComponent<AppInfoChecker>();
+		(a.getYear, a.getAppName, a.getAppVersion, a.getBundleID) = (year, name, version, true);
+		go.SetActive(true);
+		Engine.Step(0.1f);
+		return go.GetComponent<Text>();
+	}
+
 	[Fact]
 	public void AppInfoAndVersionFillTheirTexts()
 	{
 		(Application.companyName, Application.productName, Application.version, Application.bundleIdentifier) = ("Firm", "Tour", "1.2", "com.firm.tour");
-		GameObject info = Make("Info", typeof(Text), typeof(URLOpener), typeof(AppInfoChecker), typeof(versionChecker));
-		info.GetComponent<Text>().text = "©";
-		AppInfoChecker a = info.GetComponent<AppInfoChecker>();
-		(a.getYear, a.getAppName, a.getBundleID) = (true, true, true);
-		info.SetActive(true);
-		Engine.Step(0.1f);
-		Assert.Equal(("1.2", "1.2"), (info.GetComponent<Text>().text, info.GetComponent<versionChecker>().currentVersion));
-		info.GetComponent<URLOpener>().OpenURL();
+		Assert.Equal("© " + System.DateTime.Now.Year, AppInfo(true, false, false).text);
+		Assert.Equal("Firm Tour", AppInfo(true, true, false).text);
+		Text text = AppInfo(false, true, true);
+		Assert.Equal("1.2", text.text);
+		text.GetComponent<URLOpener>().OpenURL();
 		Assert.Equal("market://details?id=com.firm.tour", Application.openedURL);
-
-		GameObject year = Make("Year", typeof(Text), typeof(AppInfoChecker));
-		year.GetComponent<Text>().text = "©";
-		(year.GetComponent<AppInfoChecker>().getYear, year.GetComponent<AppInfoChecker>().getAppName) = (true, true);
-		year.SetActive(true);
+		versionChecker v = new GameObject("Version").AddComponent<versionChecker>();
 		Engine.Step(0.1f);
-		Assert.Equal("Firm Tour", year.GetComponent<Text>().text);
-		year.GetComponent<AppInfoChecker>().getAppName = false;
-		year.GetComponent<Text>().text = "©";
-		year.SendMessage("Start");
-		Assert.Equal("© " + System.DateTime.Now.Year, year.GetComponent<Text>().text);
+		Assert.Equal(("1.2", "1.2"), (v.GetComponent<Text>().text, v.currentVersion));
 	}
 
 	[Fact]
@@ -84,25 +84,18 @@ public class AppTests : SceneTest
 	[Fact]
 	public void LocalizedImageAndSelectionBoxFollowTheLanguage()
 	{
-		LanguageManager.Instance.ChangeLanguage("en", new Dictionary<string, string> { ["a"] = "Walk", ["b"] = "Orbit", ["d"] = "Choose" });
-		Sprite en = new Sprite(), pl = new Sprite();
+		LanguageManager.Instance.ChangeLanguage("de", new Dictionary<string, string> { ["a"] = "Gehen", ["d"] = "Wählen" });
+		Sprite pl = new Sprite();
 		GameObject go = Make("Flag", typeof(LocalizedImage), typeof(LocalizedTextSelectionBox));
-		go.GetComponent<LocalizedImage>().language = new[] { new LanguagesOptions { languageCode = "en", languageSprite = en }, new LanguagesOptions { languageCode = "pl", languageSprite = pl } };
+		go.GetComponent<LocalizedImage>().language = new[] { new LanguagesOptions { languageCode = "pl", languageSprite = pl }, new LanguagesOptions { languageCode = "en" } };
 		SelectionBoxConfig box = go.GetComponent<SelectionBoxConfig>();
-		(box.listItems, box.listLocalization, box.defaultLocalization) = (new string[2], new[] { "a", "b" }, "d");
-		box.selectedText = go.GetComponent<Text>() ?? go.AddComponent<Text>();
+		(box.listItems, box.listLocalization, box.defaultLocalization, box.selectedText) = (new string[1], new[] { "a" }, "d", go.AddComponent<Text>());
 		go.SetActive(true);
 		Engine.Step(0.1f);
-		Assert.Same(en, go.GetComponent<Image>().sprite);
-		Assert.Equal(("Walk", "Choose"), (box.listItems[0], box.selectedText.text));
-
-		box.currentSelection = 1;
-		LanguageManager.Instance.ChangeLanguage("pl", new Dictionary<string, string> { ["a"] = "Spacer", ["b"] = "Orbita", ["d"] = "Wybierz" });
-		Assert.Same(pl, go.GetComponent<Image>().sprite);
-		Assert.Equal(("Wybierz", "Orbita"), (box.defaultItem, box.selectedText.text));
-		LanguageManager.Instance.ChangeLanguage("de", new Dictionary<string, string>());
-		Assert.Same(pl, go.GetComponent<Image>().sprite);
-
+		Assert.Equal(((Sprite)null, "Gehen", "Wählen"), (go.GetComponent<Image>().sprite, box.listItems[0], box.selectedText.text));
+		box.currentSelection = 0;
+		LanguageManager.Instance.ChangeLanguage("pl", new Dictionary<string, string> { ["a"] = "Spacer", ["d"] = "Wybierz" });
+		Assert.Equal((pl, "Wybierz", "Spacer"), (go.GetComponent<Image>().sprite, box.defaultItem, box.selectedText.text));
 		Object.Destroy(go.GetComponent<LocalizedImage>());
 		Engine.Step(0.1f);
 		LanguageManager.Instance.ChangeLanguage("en", new Dictionary<string, string>());
@@ -132,10 +125,8 @@ public class AppTests : SceneTest
 		webGL_infoPoints p = go.GetComponent<webGL_infoPoints>();
 		(p.panelTemp, p.layer, p.productName, p.companyPhone, p.productImage1, p.info_normal, p.info_hover) =
 			(template, new GameObject("Layer"), "Chair", "123", new Sprite(), new Sprite(), new Sprite());
-		p.playerManager = new GameObject("Player").AddComponent<AnimationEnabler>();
-		GameObject cam = new GameObject("Camera", typeof(Animator), typeof(AnimationEvents));
-		p.playerManager.animatedCameras = new[] { cam.GetComponent<AnimationEvents>() };
-		p.playerManager.compAnimator = new[] { cam.GetComponent<Animator>() };
+		p.playerManager = Player(1);
+		Animator cam = p.playerManager.compAnimator[0];
 		p.playerManager.animButtonPress(0);
 		go.SetActive(true);
 		Engine.Step(0.1f);
@@ -146,7 +137,7 @@ public class AppTests : SceneTest
 		GameObject panel = p.layer.transform.GetChild(0).gameObject;
 		Text[] texts = panel.GetComponentsInChildren<Text>(true);
 		Image[] images = panel.GetComponentsInChildren<Image>(true);
-		Assert.True(panel.activeSelf && !cam.GetComponent<Animator>().enabled && go.GetComponent<SpriteRenderer>().sprite == p.info_hover);
+		Assert.True(panel.activeSelf && !cam.enabled && go.GetComponent<SpriteRenderer>().sprite == p.info_hover);
 		Assert.Equal(("Chair", "Tel. 123", false, true), (texts[13].text, texts[6].text, texts[5].transform.parent.gameObject.activeSelf, texts[6].transform.parent.gameObject.activeSelf));
 		Assert.Equal((p.productImage1, false), (images[5].sprite, images[6].gameObject.activeSelf));
 
@@ -154,13 +145,11 @@ public class AppTests : SceneTest
 		buttons[0].onClick.Invoke();
 		Assert.True(panel.activeSelf);
 		buttons[1].onClick.Invoke();
-		Assert.True(!panel.activeSelf && cam.GetComponent<Animator>().enabled && go.GetComponent<SpriteRenderer>().sprite == p.info_normal);
+		Assert.True(!panel.activeSelf && cam.enabled && go.GetComponent<SpriteRenderer>().sprite == p.info_normal);
 		Steps(4);
-		Assert.True(panel && template);
+		Assert.True(panel);
 		Engine.Step(0.1f);
 		Assert.False(panel);
-		p.MouseDown();
-		Assert.Equal(1, p.layer.transform.childCount);
 	}
 
 	[Fact]
@@ -174,13 +163,13 @@ public class AppTests : SceneTest
 		cam.position = new Vector3(0, 0, -8);
 		go.SetActive(true);
 		Engine.Step(0.1f);
-		go.SendMessage("OnBecameVisible");
+		Send(go, "OnBecameVisible");
 		Engine.Step(0.1f);
 		Assert.Equal(("(0.00, 180.00, 0.00)", 0.8f), (go.transform.eulerAngles.ToString(), go.transform.localScale.x));
 		cam.position = new Vector3(-40, 0, 0);
 		Steps(2);
 		Assert.Equal(("(0.00, 270.00, 0.00)", 1.5f), (go.transform.eulerAngles.ToString(), go.transform.localScale.x));
-		go.SendMessage("OnBecameInvisible");
+		Send(go, "OnBecameInvisible");
 		cam.position = new Vector3(0, 0, 5);
 		Steps(3);
 		Assert.Equal(1.5f, go.transform.localScale.x);

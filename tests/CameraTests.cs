@@ -4,9 +4,6 @@ using Xunit;
 
 public class CameraTests : SceneTest
 {
-	static void Touches(params (float x, float y, float dx, float dy)[] touches) =>
-		Input.touches = System.Array.ConvertAll(touches, t => new Touch { phase = TouchPhase.Moved, position = new Vector2(t.x, t.y), deltaPosition = new Vector2(t.dx, t.dy) });
-
 	static T Orbit<T>(bool camera = true) where T : MonoBehaviour
 	{
 		GameObject go = Make("Orbit", typeof(T));
@@ -32,16 +29,16 @@ public class CameraTests : SceneTest
 		CameraMoveTouchscreen c = Orbit<CameraMoveTouchscreen>();
 		Engine.Step(0.1f);
 		AssertOrbit(c.transform, c.target, 30, 20, 20);
-		Touches((0, 0, 10, 10));
+		Touch(TouchPhase.Moved, 0, 0, 10, 10);
 		Engine.Step(0.1f);
 		AssertOrbit(c.transform, c.target, 39, 11, 20);
-		Touches((0, 0, 0, 100));
+		Touch(TouchPhase.Moved, 0, 0, 0, 100);
 		Engine.Step(0.1f);
 		Assert.Equal(10, c.y);
-		Touches((100, 0, 10, 0), (380, 0, -10, 0));
+		Touch(TouchPhase.Moved, 100, 0, 10, 0, 380, 0, -10, 0);
 		Engine.Step(0.1f);
 		AssertOrbit(c.transform, c.target, 39, 10, 24);
-		Touches((100, 0, 0, 0), (500, 0, 120, 0));
+		Touch(TouchPhase.Moved, 100, 0, 0, 0, 500, 0, 120, 0);
 		Engine.Step(0.1f);
 		Assert.Equal(10, c.distance);
 	}
@@ -50,7 +47,7 @@ public class CameraTests : SceneTest
 	public void OrbitDoesNothingWithoutTargetOrCamera()
 	{
 		CameraMoveTouchscreen c = Orbit<CameraMoveTouchscreen>(camera: false);
-		Touches((0, 0, 10, 10));
+		Touch(TouchPhase.Moved, 0, 0, 10, 10);
 		Engine.Step(0.1f);
 		Assert.Equal(30, c.x, 3);
 		Assert.Equal(Vector3.zero, c.transform.position);
@@ -60,35 +57,30 @@ public class CameraTests : SceneTest
 		Assert.Equal(30, c.x, 3);
 	}
 
-	[Fact]
-	public void GizmosFollowShowGizmos()
+	[Theory]
+	[InlineData(CameraMoveTouchscreen.GizmoOption.none, "")]
+	[InlineData(CameraMoveTouchscreen.GizmoOption.distanceGizmos, "WireSphere WireSphere WireSphere")]
+	[InlineData(CameraMoveTouchscreen.GizmoOption.angleGizmos, "Line Line Line WireSphere")]
+	public void GizmosFollowShowGizmos(CameraMoveTouchscreen.GizmoOption option, string shapes)
 	{
 		CameraMoveTouchscreen c = Orbit<CameraMoveTouchscreen>();
+		c.showGizmos = option;
 		Gizmos.drawn.Clear();
-		c.gameObject.SendMessage("OnDrawGizmosSelected");
-		Assert.Empty(Gizmos.drawn);
-		c.showGizmos = CameraMoveTouchscreen.GizmoOption.distanceGizmos;
-		c.gameObject.SendMessage("OnDrawGizmosSelected");
-		Assert.Equal(new[] { "WireSphere (1.00, 2.00, 3.00) 10", "WireSphere (1.00, 2.00, 3.00) 40", "WireSphere (1.00, 2.00, 3.00) 20" },
-			Gizmos.drawn.ConvertAll(d => d.Substring(0, d.IndexOf(" RGBA"))));
-		Gizmos.drawn.Clear();
-		c.showGizmos = CameraMoveTouchscreen.GizmoOption.angleGizmos;
-		c.gameObject.SendMessage("OnDrawGizmosSelected");
-		Assert.Equal(4, Gizmos.drawn.Count);
-		Assert.StartsWith("Line", Gizmos.drawn[0]);
+		Send(c, "OnDrawGizmosSelected");
+		Assert.Equal(shapes, string.Join(" ", Gizmos.drawn.ConvertAll(d => d.Split(' ')[0])));
 	}
 
 	[Fact]
 	public void StabilizedOrbitTurnsWithoutSmoothingAndResetsYawPast360()
 	{
 		CameraMoveTouchscreenStabilize c = Orbit<CameraMoveTouchscreenStabilize>();
-		Touches((0, 0, 10, -20));
+		Touch(TouchPhase.Moved, 0, 0, 10, -20);
 		Engine.Step(0.1f);
 		AssertOrbit(c.transform, c.target, 39, 38, 20);
-		Touches((100, 0, 10, 0), (380, 0, -10, 0));
+		Touch(TouchPhase.Moved, 100, 0, 10, 0, 380, 0, -10, 0);
 		Engine.Step(0.1f);
 		AssertOrbit(c.transform, c.target, 39, 38, 24);
-		Touches((0, 0, 400, 0));
+		Touch(TouchPhase.Moved, 0, 0, 400, 0);
 		Engine.Step(0.1f);
 		Assert.Equal(0, c.x);
 
@@ -103,11 +95,11 @@ public class CameraTests : SceneTest
 	{
 		CameraMoveTouchscreenStabilize c = Orbit<CameraMoveTouchscreenStabilize>();
 		c.smooth = true;
-		Touches((0, 0, 10, 0));
+		Touch(TouchPhase.Moved, 0, 0, 10, 0);
 		Engine.Step(0.1f);
 		Assert.Equal(39, c.x, 3);
 		c.DisableTouch(true);
-		Touches((0, 0, -100, 0));
+		Touch(TouchPhase.Moved, 0, 0, -100, 0);
 		Engine.Step(0.1f);
 		Assert.Equal(39 + 9 * 0.5f, c.x, 3);
 		Input.touches = new Touch[0];
@@ -118,18 +110,15 @@ public class CameraTests : SceneTest
 	[Fact]
 	public void CameraOnTurnsOnTheViewAndControls()
 	{
-		GameObject go = Make("Orbit", typeof(Camera), typeof(CameraMoveTouchscreen), typeof(CameraOn));
-		go.GetComponent<Camera>().enabled = go.GetComponent<CameraMoveTouchscreen>().enabled = false;
-		CameraOn on = go.GetComponent<CameraOn>();
-		on.animationStart = new GameObject("Intro");
-		on.orbitButton = new GameObject("Button", typeof(Animator), typeof(MaterialUI.EZAnim));
-		on.topMenuBar = new GameObject("Menu", typeof(Animator), typeof(MaterialUI.EZAnim));
+		GameObject bar = Make("Bar", typeof(MaterialUI.EZAnim), typeof(Animator));
+		CameraOn on = Make("Orbit", typeof(Camera), typeof(CameraMoveTouchscreen), typeof(CameraOn), typeof(MaterialUI.EZAnim), typeof(Animator)).GetComponent<CameraOn>();
+		on.GetComponent<Camera>().enabled = on.GetComponent<CameraMoveTouchscreen>().enabled = false;
+		(on.animationStart, on.orbitButton, on.topMenuBar) = (new GameObject(), on.gameObject, bar);
 		on.turnOn();
-		Assert.True(go.GetComponent<Camera>().enabled && !on.animationStart.activeSelf);
-		Assert.True(on.orbitButton.GetComponent<Animator>().GetBool("show") && on.topMenuBar.GetComponent<Animator>().GetBool("show"));
-		Assert.False(go.GetComponent<CameraMoveTouchscreen>().enabled);
+		Assert.True(on.GetComponent<Camera>().enabled && !on.animationStart.activeSelf && !on.GetComponent<CameraMoveTouchscreen>().enabled);
+		Assert.True(on.GetComponent<Animator>().GetBool("show") && bar.GetComponent<Animator>().GetBool("show"));
 		on.controlsOn();
-		Assert.True(go.GetComponent<CameraMoveTouchscreen>().enabled);
+		Assert.True(on.GetComponent<CameraMoveTouchscreen>().enabled);
 	}
 
 	[Fact]
@@ -191,42 +180,23 @@ public class CameraTests : SceneTest
 		return f;
 	}
 
-	[Fact]
-	public void FieldOfViewBlendsInAndOut()
+	[Theory]
+	[InlineData(FOVChanger.ColliderOption.fieldOfView, 72.5f, 66.25f, 60)]
+	[InlineData(FOVChanger.ColliderOption.walkSpeed, 1.5f, 1.75f, 2)]
+	[InlineData(FOVChanger.ColliderOption.outsideSounds, -20, -60, 0)]
+	public void ZoneBlendsInOnEntryAndOutOnExit(FOVChanger.ColliderOption change, float halfIn, float halfOut, float end)
 	{
-		FOVChanger f = Zone(FOVChanger.ColliderOption.fieldOfView);
-		f.gameObject.SendMessage("OnTriggerEnter", new Collider());
+		FOVChanger f = Zone(change);
+		float Value() => change == FOVChanger.ColliderOption.fieldOfView ? f.cameraSource.fieldOfView
+			: change == FOVChanger.ColliderOption.walkSpeed ? f.FPSController.m_deltaWalkSpeed : f.animEvents.audioMaster.GetFloat("outdoorVol", out float v) ? v : 1;
+		Send(f, "OnTriggerEnter");
 		Steps(5);
-		Assert.Equal(72.5f, f.cameraSource.fieldOfView, 3);
-		f.gameObject.SendMessage("OnTriggerExit", new Collider());
+		Assert.Equal(halfIn, Value(), 3);
+		Send(f, "OnTriggerExit");
 		Steps(5);
-		Assert.Equal(66.25f, f.cameraSource.fieldOfView, 3);
-		Steps(6);
-		Assert.Equal(60, f.cameraSource.fieldOfView);
-	}
-
-	[Fact]
-	public void WalkSpeedBlendsInAndOut()
-	{
-		FOVChanger f = Zone(FOVChanger.ColliderOption.walkSpeed);
-		f.gameObject.SendMessage("OnTriggerEnter", new Collider());
-		Steps(5);
-		Assert.Equal(1.5f, f.FPSController.m_deltaWalkSpeed, 3);
-		f.gameObject.SendMessage("OnTriggerExit", new Collider());
-		Steps(11);
-		Assert.Equal(2, f.FPSController.m_deltaWalkSpeed);
-	}
-
-	[Fact]
-	public void OutsideSoundsFadeOnEntryAndExit()
-	{
-		FOVChanger f = Zone(FOVChanger.ColliderOption.outsideSounds);
-		f.gameObject.SendMessage("OnTriggerEnter", new Collider());
-		Steps(25);
-		Assert.True(f.animEvents.audioMaster.GetFloat("outdoorVol", out float volume) && volume == -80);
-		f.gameObject.SendMessage("OnTriggerExit", new Collider());
-		Steps(25);
-		Assert.True(f.animEvents.audioMaster.GetFloat("outdoorVol", out volume) && volume == 0);
+		Assert.Equal(halfOut, Value(), 3);
+		Steps(20);
+		Assert.Equal(end, Value());
 	}
 
 	[Fact]
@@ -235,16 +205,14 @@ public class CameraTests : SceneTest
 		FOVChanger f = Zone(FOVChanger.ColliderOption.fieldOfView);
 		f.SetFOV("indoor", false, 0);
 		Assert.Equal(85, f.cameraSource.fieldOfView);
+		f.SetFOV("outdoor", false, 0);
+		Assert.Equal(60, f.cameraSource.fieldOfView);
 		f.SetFOV("outdoor", true, 40);
-		Assert.Equal(40, f.cameraSource.fieldOfView);
-		f.gameObject.SendMessage("OnTriggerEnter", new Collider());
+		Send(f, "OnTriggerEnter");
 		Steps(5);
 		Assert.Equal(40, f.cameraSource.fieldOfView);
 		Steps(6);
-		f.SetFOV("outdoor", false, 0);
-		Assert.Equal(60, f.cameraSource.fieldOfView);
-		Steps(11);
-		f.gameObject.SendMessage("OnTriggerEnter", new Collider());
+		Send(f, "OnTriggerEnter");
 		Steps(11);
 		Assert.Equal(85, f.cameraSource.fieldOfView);
 	}

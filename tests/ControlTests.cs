@@ -1,3 +1,4 @@
+using MaterialUI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -9,7 +10,7 @@ public class ControlTests : SceneTest
 {
 	static float Axis(string name) => CrossPlatformInputManager.GetAxis(name);
 
-	static void Touch(TouchPhase phase, float x, float y) => Input.touches = new[] { new Touch { phase = phase, position = new Vector2(x, y) } };
+	static PointerEventData At(float x, float y) => new PointerEventData { position = new Vector2(x, y) };
 
 	static archJoystick Joystick(archJoystick.JoystickOption type = archJoystick.JoystickOption.Move)
 	{
@@ -32,15 +33,15 @@ public class ControlTests : SceneTest
 		archJoystick j = Joystick();
 		old.Update(1);
 		Assert.Equal(0, Axis("Horizontal"));
-		j.OnDrag(new PointerEventData { position = new Vector2(250, 200) });
+		j.OnDrag(At(250, 200));
 		Assert.Equal((0.5f, 0f), (Axis("Horizontal"), Axis("Vertical")));
-		j.OnDrag(new PointerEventData { position = new Vector2(200, 500) });
+		j.OnDrag(At(200, 500));
 		Assert.Equal((300f, 0f, 1f), (j.transform.position.y, Axis("Horizontal"), Axis("Vertical")));
-		j.OnPointerUp(new PointerEventData());
+		j.OnPointerUp(At(0, 0));
 		Assert.Equal((200f, 0f), (j.transform.position.y, Axis("Vertical")));
 
 		j.enableDeadZone = true;
-		j.OnDrag(new PointerEventData { position = new Vector2(220, 200) });
+		j.OnDrag(At(220, 200));
 		Assert.Equal(0, Axis("Horizontal"));
 		j.enabled = false;
 		Assert.False(CrossPlatformInputManager.AxisExists("Horizontal") || CrossPlatformInputManager.AxisExists("Vertical"));
@@ -68,10 +69,10 @@ public class ControlTests : SceneTest
 	{
 		archJoystick j = Joystick();
 		j.enableSmoothMove = true;
-		j.OnPointerDown(new PointerEventData());
-		j.OnDrag(new PointerEventData { position = new Vector2(200, 250) });
+		j.OnPointerDown(At(0, 0));
+		j.OnDrag(At(200, 250));
 		Assert.Equal(1f, j.FPSScript.m_WalkSpeed, 3);
-		j.OnPointerUp(new PointerEventData());
+		j.OnPointerUp(At(0, 0));
 		Assert.Equal(2, j.FPSScript.m_WalkSpeed);
 	}
 
@@ -81,7 +82,7 @@ public class ControlTests : SceneTest
 		archJoystick j = Joystick(archJoystick.JoystickOption.Rotate);
 		j.stabilize = true;
 		j.transform.localRotation = Quaternion.Euler(40, 0, 0);
-		j.OnPointerUp(new PointerEventData());
+		j.OnPointerUp(At(0, 0));
 		Engine.Step(0.5f);
 		Assert.Equal(20, j.FPSScript.m_MouseLook.m_CameraTargetRot.eulerAngles.x, 2);
 		Engine.Step(0.6f);
@@ -104,19 +105,19 @@ public class ControlTests : SceneTest
 	{
 		archTouchPad p = Pad(archTouchPad.AxisOption.Both);
 		p.enableSmoothMove = true;
-		Touch(TouchPhase.Began, 100, 100);
+		Touch(TouchPhase.Began, 100, 100, 0, 0);
 		Engine.Step(0.1f);
-		Touch(TouchPhase.Moved, 160, 180);
+		Touch(TouchPhase.Moved, 160, 180, 0, 0);
 		Engine.Step(0.1f);
 		Assert.Equal(0.832f, Axis("Mouse X"), 3);
 		Assert.Equal(0.555f, Axis("Vertical"), 3);
 		Assert.Equal(2 * 100 / 120f, p.FPSScript.m_WalkSpeed, 3);
-		Touch(TouchPhase.Ended, 160, 180);
+		Touch(TouchPhase.Ended, 160, 180, 0, 0);
 		Engine.Step(0.1f);
 		Assert.Equal((0f, 0f), (Axis("Mouse X"), Axis("Vertical")));
 
 		p.disableOnPoints = true;
-		Touch(TouchPhase.Moved, 160, 180);
+		Touch(TouchPhase.Moved, 160, 180, 0, 0);
 		Engine.Step(0.1f);
 		Assert.Equal(0, Axis("Mouse X"));
 	}
@@ -127,12 +128,12 @@ public class ControlTests : SceneTest
 		archTouchPad p = Pad(archTouchPad.AxisOption.BothWithTwoFinger);
 		p.stabilize = true;
 		p.transform.localRotation = Quaternion.Euler(30, 0, 0);
-		Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(0, 0) }, new Touch { phase = TouchPhase.Began, position = new Vector2(100, 0) } };
+		Touch(TouchPhase.Began, 0, 0, 0, 0, 100, 0, 0, 0);
 		Engine.Step(0.1f);
-		Input.touches = new[] { new Touch { phase = TouchPhase.Moved, position = new Vector2(0, 100) }, new Touch { phase = TouchPhase.Stationary, position = new Vector2(100, 0) } };
+		Touch(TouchPhase.Moved, 0, 100, 0, 0, 100, 0, 0, 0);
 		Engine.Step(0.1f);
 		Assert.Equal((0f, 0f, 1f), (Axis("Mouse X"), Axis("Vertical"), Axis("Mouse Y")));
-		Input.touches[0].phase = TouchPhase.Ended;
+		Touch(TouchPhase.Ended, 0, 100, 0, 0, 100, 0, 0, 0);
 		Engine.Step(0.1f);
 		Assert.Equal(0, Axis("Mouse Y"));
 		Input.touches = new Touch[0];
@@ -151,38 +152,29 @@ public class ControlTests : SceneTest
 	[InlineData(ControlsToggle.ControlOption.Touchpad, false)]
 	public void ToggleSwitchesBetweenJoystickAndTouchpad(ControlsToggle.ControlOption option, bool disableAxis)
 	{
-		ControlsToggle t = new GameObject("Toggle").AddComponent<ControlsToggle>();
-		(t.controlSetting, t.joystickDisableAxis, t.touchpadDisableAxis) = (option, disableAxis, disableAxis);
-		t.menuToggle = new GameObject("Switch").AddComponent<MaterialUI.SwitchConfig>();
-		t.tutorialScript = new GameObject("Tutorial").AddComponent<TutorialPanel>();
-		t.tutorialScript.pages = new[] { new GameObject("Page 0"), new GameObject("Page 1") };
-		t.buttonsScript = Make("Settings", typeof(MaterialUI.materialUI_OpenPanel)).GetComponent<MaterialUI.materialUI_OpenPanel>();
-		t.buttonsScript.settingButton = new[] { new GameObject("Joystick button"), new GameObject("Touchpad button") };
-		t.joystickCanvas = new GameObject("Joystick canvas");
-		t.touchpadCanvas = new GameObject("Touchpad canvas");
-		t.joysticks = new[] { Joystick().gameObject };
-		t.touchpads = new[] { Pad(archTouchPad.AxisOption.Both).gameObject };
-		t.touchpads[0].GetComponent<archTouchPad>().enabled = false;
+		GameObject joystick = Joystick().gameObject, touchpad = Pad(archTouchPad.AxisOption.Both).gameObject;
+		touchpad.GetComponent<archTouchPad>().enabled = false;
+		ControlsToggle t = Make("Settings", typeof(ControlsToggle), typeof(SwitchConfig), typeof(TutorialPanel), typeof(materialUI_OpenPanel)).GetComponent<ControlsToggle>();
+		(t.controlSetting, t.joystickDisableAxis, t.touchpadDisableAxis, t.joysticks, t.touchpads) = (option, disableAxis, disableAxis, new[] { joystick }, new[] { touchpad });
+		(t.menuToggle, t.tutorialScript, t.buttonsScript) = (t.GetComponent<SwitchConfig>(), t.GetComponent<TutorialPanel>(), t.GetComponent<materialUI_OpenPanel>());
+		(t.tutorialScript.pages, t.buttonsScript.settingButton) = (new[] { new GameObject(), new GameObject() }, new[] { new GameObject(), new GameObject() });
+		(t.joystickCanvas, t.touchpadCanvas) = (new GameObject(), new GameObject());
 		bool pad = option == ControlsToggle.ControlOption.Touchpad;
 
 		t.Toggle();
-		Assert.Equal(pad, t.menuToggle.isOn);
-		Assert.Equal((!pad, pad), (t.tutorialScript.pages[0].activeSelf, t.tutorialScript.pages[1].activeSelf));
-		Assert.Equal(pad ? 1 : 0, PlayerPrefs.GetInt("changeControls"));
-		Assert.Equal((!pad, pad), (t.joystickCanvas.activeSelf, t.touchpadCanvas.activeSelf));
-		Assert.Equal(!pad || !disableAxis, t.joysticks[0].GetComponent<archJoystick>().enabled);
-		Assert.Equal(pad && disableAxis, t.touchpads[0].GetComponent<archTouchPad>().enabled);
+		Assert.Equal((pad, !pad, pad, pad ? 1 : 0, !pad, pad, !pad || !disableAxis, pad && disableAxis), (t.menuToggle.isOn, t.tutorialScript.pages[0].activeSelf, t.tutorialScript.pages[1].activeSelf,
+			PlayerPrefs.GetInt("changeControls"), t.joystickCanvas.activeSelf, t.touchpadCanvas.activeSelf, joystick.GetComponent<archJoystick>().enabled, touchpad.GetComponent<archTouchPad>().enabled));
 	}
 
 	[Fact]
 	public void SettingsPanelOpensAndChangesControls()
 	{
-		GameObject go = Make("Settings", typeof(MaterialUI.materialUI_OpenPanel));
-		MaterialUI.materialUI_OpenPanel s = go.GetComponent<MaterialUI.materialUI_OpenPanel>();
-		s.openedPanel = Make("Panel", typeof(MaterialUI.DialogBoxConfig));
-		s.settingToggle = new[] { new GameObject().AddComponent<Toggle>(), new GameObject().AddComponent<Toggle>(), new GameObject().AddComponent<Toggle>() };
-		var buttons = new GameObject("Buttons").transform;
-		s.settingButton = new[] { new GameObject("0"), new GameObject("1"), new GameObject("2") };
+		GameObject go = Make("Settings", typeof(materialUI_OpenPanel));
+		materialUI_OpenPanel s = go.GetComponent<materialUI_OpenPanel>();
+		s.openedPanel = Make("Panel", typeof(DialogBoxConfig));
+		s.settingToggle = System.Array.ConvertAll(new int[3], i => new GameObject().AddComponent<Toggle>());
+		Transform buttons = new GameObject().transform;
+		s.settingButton = System.Array.ConvertAll(new[] { "0", "1", "2" }, n => new GameObject(n));
 		System.Array.ForEach(s.settingButton, b => b.transform.SetParent(buttons));
 		s.delay = 0.5f;
 		go.SetActive(true);

@@ -21,6 +21,10 @@ public class DoorTests : SceneTest
 	public void ClickOpensAndClosesTheDoor()
 	{
 		Wyzwalacz w = Door();
+		w.isTouch = false;
+		w.MouseDown();
+		Assert.False(w.isOpen);
+		w.isTouch = true;
 		w.MouseDown();
 		Assert.True(Set(w.gameObject, "open") && w.isOpen);
 		w.MouseDown();
@@ -39,15 +43,6 @@ public class DoorTests : SceneTest
 		w.MouseDown();
 		Assert.True(Set(other, "close"));
 		Assert.False(other.GetComponent<Wyzwalacz_othObj_state>().isOpen);
-	}
-
-	[Fact]
-	public void ClickDoesNothingWithoutIsTouch()
-	{
-		Wyzwalacz w = Door();
-		w.isTouch = false;
-		w.MouseDown();
-		Assert.False(w.isOpen || Set(w.gameObject, "open"));
 	}
 
 	[Fact]
@@ -84,12 +79,12 @@ public class DoorTests : SceneTest
 		Wyzwalacz w = Door(onOther ? other : null);
 		w.otherObjectWyzwalacz = option;
 		GameObject opened = onOther ? other : w.gameObject;
-		w.gameObject.SendMessage("OnTriggerEnter", new Collider());
+		Send(w, "OnTriggerEnter");
 		Assert.True(Set(opened, "open"));
 		Assert.True(option == Wyzwalacz.WyzwalaczOption.Wyzwalacz
 			? opened.GetComponent<Wyzwalacz>().isOpen : other.GetComponent<Wyzwalacz_othObj_state>().isOpen);
 
-		w.gameObject.SendMessage("OnTriggerEnter", new Collider());
+		Send(w, "OnTriggerEnter");
 		Assert.False(Set(opened, "close"));
 	}
 
@@ -98,7 +93,7 @@ public class DoorTests : SceneTest
 	{
 		Wyzwalacz w = Door();
 		w.walkObject = Make("Player");
-		w.gameObject.SendMessage("OnTriggerEnter", new Collider());
+		Send(w, "OnTriggerEnter");
 		Assert.False(w.isOpen);
 	}
 
@@ -130,10 +125,10 @@ public class DoorTests : SceneTest
 		go.GetComponent<CollisionPlay>().animationName = "lift";
 		go.SetActive(true);
 		Engine.Step(0.1f);
-		go.SendMessage("OnTriggerEnter", new Collider());
+		Send(go, "OnTriggerEnter");
 		Assert.True(go.GetComponent<Animation>().IsPlaying("lift"));
 		go.GetComponent<Animation>().Play("idle");
-		go.SendMessage("OnTriggerEnter", new Collider());
+		Send(go, "OnTriggerEnter");
 		Assert.True(go.GetComponent<Animation>().IsPlaying("idle"));
 	}
 }
