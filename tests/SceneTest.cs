@@ -42,7 +42,7 @@ public abstract class SceneTest : IDisposable
 	}
 
 	/// <summary>Delivers what physics and rendering would, such as a trigger entry.</summary>
-	protected static void Send(Component c, string message) => c.gameObject.SendMessage(message, new Collider());
+	protected static void Send(Component c, string message) => Send(c.gameObject, message);
 
 	protected static void Send(GameObject go, string message) => go.SendMessage(message, new Collider());
 

@@ -14,8 +14,7 @@ namespace UnityEngine
 		public bool useOcclusionCulling = true;
 
 		/// <summary>The first enabled camera on an active object.</summary>
-		public static Camera main => Engine.objects.Where(g => g.activeInHierarchy)
-			.SelectMany(g => g.components).OfType<Camera>().FirstOrDefault(c => c.enabled);
+		public static Camera main => ((Camera[])FindObjectsOfType(typeof(Camera))).FirstOrDefault(c => c.enabled);
 	}
 
 	public class Animator : Behaviour

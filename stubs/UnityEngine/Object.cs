@@ -222,7 +222,7 @@ namespace UnityEngine
 			frame++;
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
-			List<MonoBehaviour> behaviours = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+			var behaviours = (MonoBehaviour[])Object.FindObjectsOfType(typeof(MonoBehaviour));
 			foreach (MonoBehaviour b in behaviours.Where(b => !b.started && Live(b)))
 			{
 				b.started = true;
