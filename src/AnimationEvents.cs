@@ -21,6 +21,7 @@ public class AnimationEvents : MonoBehaviour
     private bool _turnOn;
     private bool _stateOn;
     private float _startTime;
+    private float _startVolume;
 
     [Header("FPS Camera Field of view")]
     public Camera FPSCamera;
@@ -59,8 +60,7 @@ public class AnimationEvents : MonoBehaviour
     }
 
     /// <summary>
-    /// Any string other than "disable" fades in. A new call restarts from the far end, not the
-    /// current volume.
+    /// Any string other than "disable" fades in. Each call fades from the current volume.
     /// </summary>
     public void audioState(string state)
     {
@@ -72,6 +72,7 @@ public class AnimationEvents : MonoBehaviour
             _stateOn = true;
         }
 
+        audioMaster.GetFloat("outdoorVol", out _startVolume);
         _turnOn = true;
         _startTime = Time.time;
     }
@@ -90,10 +91,10 @@ public class AnimationEvents : MonoBehaviour
         float value;
         if(!_stateOn)
         {
-            value = Mathf.Lerp(0f, -80f, percentageComplete);
+            value = Mathf.Lerp(_startVolume, -80f, percentageComplete);
         } else
         {
-            value = Mathf.Lerp(-80f, 0f, percentageComplete);
+            value = Mathf.Lerp(_startVolume, 0f, percentageComplete);
         }
         
         audioMaster.SetFloat("outdoorVol", value);

@@ -204,9 +204,9 @@ public class CameraMoveTouchscreenStabilize : MonoBehaviour
 			//prepare camera
 			if (x != xLast || y != yLast || distance != distLast) 
 			{
-				// Yaw outside -360 to 360 resets to 0 instead of wrapping, so 370 jumps to 0.
+				// Yaw outside -360 to 360 wraps by one turn, so 370 becomes 10.
 				if (x != Mathf.Clamp(x, -360, 360))
-					x = 0;
+					x = ClampAngle(x, -360, 360);
 				
 				var rotation = Quaternion.Euler (y, x, 0);
 				var position = new Vector3 (0.0f, 0.0f, -distance);

@@ -209,7 +209,8 @@ public class FOVChanger : MonoBehaviour
 		}
 
 		// Started by name, so renaming WaitToEnableFOV breaks this without a compile error. Each
-		// call starts another timer, and an earlier timer can re-enable changes sooner.
+		// call replaces the running timer, so the block lasts one second from the latest call.
+		StopCoroutine("WaitToEnableFOV");
 		StartCoroutine("WaitToEnableFOV");
 
 		location = pointLocation;

@@ -144,10 +144,12 @@ public class webGL_infoPoints : MonoBehaviour {
 	}	
 
 	public void MouseDown() {
-		// A click while a panel is open, or still closing, does not build a second one.
-		if ((bool)this.panelTemp && killed) {
-			this.Setup();
+		// A click while a panel is open, or still closing, does not build a second one, nor
+		// pause the animation or set the hover icon.
+		if (!(bool)this.panelTemp || !killed) {
+			return;
 		}
+		this.Setup();
 
 		// Pauses only a camera animation that is playing in animation mode. CloseWindow re-enables
 		// it under the same check.

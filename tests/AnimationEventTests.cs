@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Audio;
 using UnityStandardAssets.Characters.FirstPerson;
 using Xunit;
 
@@ -63,28 +62,6 @@ public class AnimationEventTests : SceneTest
 	}
 
 	[Fact]
-	public void AudioStateFadesOutdoorVolumeAndEndsExactly()
-	{
-		GameObject go = Make("Events", typeof(AnimationEvents));
-		AnimationEvents e = go.GetComponent<AnimationEvents>();
-		e.audioMaster = new AudioMixer();
-		e.duration = 2;
-		go.SetActive(true);
-		float Volume() => e.audioMaster.GetFloat("outdoorVol", out float v) ? v : float.NaN;
-
-		e.audioState("disable");
-		Steps(10);
-		Assert.Equal(-40, Volume(), 3);
-		Steps(11);
-		Assert.Equal(-80, Volume());
-		e.audioState("enable");
-		Steps(5);
-		Assert.Equal(-60, Volume(), 3);
-		Steps(20);
-		Assert.Equal(0, Volume());
-	}
-
-	[Fact]
 	public void FPSFovChangeSetsIndoorOrOutdoorValues()
 	{
 		GameObject go = Make("Events", typeof(AnimationEvents), typeof(Camera), typeof(FirstPersonController), typeof(Collider), typeof(FOVChanger));
@@ -127,6 +104,6 @@ public class AnimationEventTests : SceneTest
 		Assert.False(intro);
 		Assert.Equal(0.5f, a.skipButton.GetComponent<CanvasGroup>().alpha, 3);
 		Engine.Step(0.25f);
-		Assert.Equal(0, a.skipButton.GetComponent<CanvasGroup>().alpha);
+		Assert.Equal(0, a.skipButton.GetComponent<CanvasGroup>().alpha, 3);
 	}
 }

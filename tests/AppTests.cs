@@ -145,6 +145,7 @@ public class AppTests : SceneTest
 		buttons[0].onClick.Invoke();
 		Assert.True(panel.activeSelf);
 		buttons[1].onClick.Invoke();
+		p.MouseDown();
 		Assert.True(!panel.activeSelf && cam.enabled && go.GetComponent<SpriteRenderer>().sprite == p.info_normal);
 		Steps(4);
 		Assert.True(panel);

@@ -71,7 +71,7 @@ public class CameraTests : SceneTest
 	}
 
 	[Fact]
-	public void StabilizedOrbitTurnsWithoutSmoothingAndResetsYawPast360()
+	public void StabilizedOrbitTurnsWithoutSmoothingAndWrapsYawPast360()
 	{
 		CameraMoveTouchscreenStabilize c = Orbit<CameraMoveTouchscreenStabilize>();
 		Touch(TouchPhase.Moved, 0, 0, 10, -20);
@@ -82,7 +82,7 @@ public class CameraTests : SceneTest
 		AssertOrbit(c.transform, c.target, 39, 38, 24);
 		Touch(TouchPhase.Moved, 0, 0, 400, 0);
 		Engine.Step(0.1f);
-		Assert.Equal(0, c.x);
+		Assert.Equal(39, c.x);
 
 		Input.touches = new Touch[0];
 		c.transform.position = Vector3.one;
@@ -183,7 +183,7 @@ public class CameraTests : SceneTest
 	[Theory]
 	[InlineData(FOVChanger.ColliderOption.fieldOfView, 72.5f, 66.25f, 60)]
 	[InlineData(FOVChanger.ColliderOption.walkSpeed, 1.5f, 1.75f, 2)]
-	[InlineData(FOVChanger.ColliderOption.outsideSounds, -20, -60, 0)]
+	[InlineData(FOVChanger.ColliderOption.outsideSounds, -20, -15, 0)]
 	public void ZoneBlendsInOnEntryAndOutOnExit(FOVChanger.ColliderOption change, float halfIn, float halfOut, float end)
 	{
 		FOVChanger f = Zone(change);
@@ -205,9 +205,11 @@ public class CameraTests : SceneTest
 		FOVChanger f = Zone(FOVChanger.ColliderOption.fieldOfView);
 		f.SetFOV("indoor", false, 0);
 		Assert.Equal(85, f.cameraSource.fieldOfView);
+		Steps(6);
 		f.SetFOV("outdoor", false, 0);
 		Assert.Equal(60, f.cameraSource.fieldOfView);
 		f.SetFOV("outdoor", true, 40);
+		Steps(5);
 		Send(f, "OnTriggerEnter");
 		Steps(5);
 		Assert.Equal(40, f.cameraSource.fieldOfView);

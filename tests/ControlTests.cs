@@ -93,7 +93,7 @@ public class ControlTests : SceneTest
 	{
 		GameObject go = Make("Pad", typeof(archTouchPad));
 		archTouchPad p = go.GetComponent<archTouchPad>();
-		(p.axesToUse, p.Xsensitivity, p.Ysensitivity, p.Zsensitivity) = (axes, 2, 1, 1);
+		(p.axesToUse, p.Xsensitivity, p.Ysensitivity, p.Zsensitivity, p.smoothMoveMagnitude) = (axes, 2, 1, 1, 200);
 		p.FPSScript = go.AddComponent<FirstPersonController>();
 		p.FPSCamera = go.transform;
 		go.SetActive(true);
@@ -111,10 +111,10 @@ public class ControlTests : SceneTest
 		Engine.Step(0.1f);
 		Assert.Equal(0.832f, Axis("Mouse X"), 3);
 		Assert.Equal(0.555f, Axis("Vertical"), 3);
-		Assert.Equal(2 * 100 / 120f, p.FPSScript.m_WalkSpeed, 3);
+		Assert.Equal(1, p.FPSScript.m_WalkSpeed, 3);
 		Touch(TouchPhase.Ended, 160, 180, 0, 0);
 		Engine.Step(0.1f);
-		Assert.Equal((0f, 0f), (Axis("Mouse X"), Axis("Vertical")));
+		Assert.Equal((0f, 0f, 2f), (Axis("Mouse X"), Axis("Vertical"), p.FPSScript.m_WalkSpeed));
 
 		p.disableOnPoints = true;
 		Touch(TouchPhase.Moved, 160, 180, 0, 0);

@@ -169,6 +169,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
+		internal string methodName;
 		internal int frame;
 		internal float time;
 	}
@@ -185,7 +186,15 @@ namespace UnityEngine
 			return c;
 		}
 
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Call(this, methodName));
+		public Coroutine StartCoroutine(string methodName)
+		{
+			Coroutine c = StartCoroutine((IEnumerator)Engine.Call(this, methodName));
+			c.methodName = methodName;
+			return c;
+		}
+
+		/// <summary>Stops the coroutines started by this name.</summary>
+		public void StopCoroutine(string methodName) => Engine.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName);
 
 		public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
 

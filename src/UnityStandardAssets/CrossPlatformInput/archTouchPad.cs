@@ -116,6 +116,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 
 		void OnEnable()
         {
+			smoothMagn = smoothMoveMagnitude;
 			if (scaleArea) {
 				ScaleArea();
 			}
@@ -241,10 +242,11 @@ namespace UnityStandardAssets.CrossPlatformInput
 					UpdateVirtualAxes (new Vector3 (delta.x, delta.y, 0));;
 				}
 			}
-			if (enableSmoothMove) {
+			if (enableSmoothMove && Input.touchCount == 1 && Input.GetTouch (0).phase == TouchPhase.Moved) {
 				Vector3 delta = m_StartPos - m_CurrentPos;
-				// Distance from the touch start over smoothMagn, clamped to 0..1, scales the walk
-				// speed: 90 px with smoothMagn 180 gives half speed.
+				// Only while the finger moves, so release keeps the full speed. Distance from the
+				// touch start over smoothMagn, clamped to 0..1, scales the walk speed: 90 px with
+				// smoothMagn 180 gives half speed.
 				float mag = Mathf.Clamp01(delta.magnitude / smoothMagn);
 				FPSScript.m_WalkSpeed = FPSScript.m_deltaWalkSpeed * mag;
 			}
