@@ -45,6 +45,10 @@ public class ControlTests : SceneTest
 		Assert.Equal(0, Axis("Horizontal"));
 		j.enabled = false;
 		Assert.False(CrossPlatformInputManager.AxisExists("Horizontal") || CrossPlatformInputManager.AxisExists("Vertical"));
+		j.StartMovementRange = 80;
+		j.enabled = true;
+		j.OnDrag(At(260, 200));
+		Assert.Equal(0.75f, Axis("Horizontal"));
 	}
 
 	[Theory]

@@ -79,6 +79,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 		
         void OnEnable()
         {
+			MovementRange = StartMovementRange;
 			if (scaleArea) {
 				ScaleArea();
 			}
