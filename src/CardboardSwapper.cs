@@ -31,9 +31,11 @@ public class CardboardSwapper : MonoBehaviour
 		// The mono UI fades in only when VR is off.
 		monoUI.RunFade(!VROn);
 
-		// Only entering VR schedules the delayed button press.
+		// Only entering VR schedules the delayed button press; leaving VR cancels a pending one.
 		if(VROn)
 			StartCoroutine(DelayedStart());
+		else
+			StopAllCoroutines();
 	}
 
 	/// <summary>

@@ -45,6 +45,24 @@ public class Wyzwalacz : MonoBehaviour {
 	//can click/ disable for animation
 	public bool clickable = true;
 
+	//open state of otherObject, kept on the component that otherObjectWyzwalacz names
+	bool otherIsOpen
+	{
+		get
+		{
+			if (otherObjectWyzwalacz == WyzwalaczOption.Wyzwalacz)
+				return otherObject.GetComponent<Wyzwalacz> ().isOpen;
+			return otherObject.GetComponent<Wyzwalacz_othObj_state> ().isOpen;
+		}
+		set
+		{
+			if (otherObjectWyzwalacz == WyzwalaczOption.Wyzwalacz)
+				otherObject.GetComponent<Wyzwalacz> ().isOpen = value;
+			else
+				otherObject.GetComponent<Wyzwalacz_othObj_state> ().isOpen = value;
+		}
+	}
+
 	//if this object use isTouch to open his own anim or slected object's anim
 	public void MouseDown()
 	{
@@ -79,17 +97,15 @@ public class Wyzwalacz : MonoBehaviour {
 		}
 		else
 		{
-			// The other-object branch always reads Wyzwalacz_othObj_state, whatever
-			// otherObjectWyzwalacz is set to.
-			if (!otherObject.GetComponent<Wyzwalacz_othObj_state> ().isOpen)
+			if (!otherIsOpen)
 			{
 				otherObject.GetComponent<Animator> ().SetTrigger ("open");
-				otherObject.GetComponent<Wyzwalacz_othObj_state> ().isOpen = true;
+				otherIsOpen = true;
 			}
 			else
 			{
 				otherObject.GetComponent<Animator> ().SetTrigger ("close");
-				otherObject.GetComponent<Wyzwalacz_othObj_state> ().isOpen = false;
+				otherIsOpen = false;
 			}
 		}
 	}
@@ -157,12 +173,12 @@ public class Wyzwalacz : MonoBehaviour {
 		}
 		else
 		{
-			if (otherObject.GetComponent<Wyzwalacz_othObj_state>().isOpen)
+			if (otherIsOpen)
 			{
 				return;
 			}
 			otherObject.GetComponent<Animator> ().SetTrigger ("open");
-			otherObject.GetComponent<Wyzwalacz_othObj_state>().isOpen = true;
+			otherIsOpen = true;
 		}
 		// Not set when the early return for an already open target is taken, so a later call can
 		// still open it.

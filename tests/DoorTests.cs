@@ -3,7 +3,7 @@ using Xunit;
 
 public class DoorTests : SceneTest
 {
-	static Wyzwalacz Door(GameObject other = null)
+	static Wyzwalacz Door(GameObject other = null, Wyzwalacz.WyzwalaczOption option = 0)
 	{
 		GameObject door = Make("Door", typeof(Animator), typeof(Wyzwalacz));
 		Wyzwalacz w = door.GetComponent<Wyzwalacz>();
@@ -11,11 +11,17 @@ public class DoorTests : SceneTest
 		w.walkObject = door;
 		w.otherObject = other;
 		w.otherObjectAnimation = other != null;
+		w.otherObjectWyzwalacz = option;
 		door.SetActive(true);
 		return w;
 	}
 
 	static bool Set(GameObject go, string trigger) => go.GetComponent<Animator>().GetBool(trigger);
+
+	/// <summary>An other object holding its open state on the component that option names.</summary>
+	static GameObject Leaf(Wyzwalacz.WyzwalaczOption option) => Make("Leaf", typeof(Animator), option == 0 ? typeof(Wyzwalacz) : typeof(Wyzwalacz_othObj_state));
+
+	static bool Open(GameObject go) => go.GetComponent<Wyzwalacz>()?.isOpen ?? go.GetComponent<Wyzwalacz_othObj_state>().isOpen;
 
 	[Fact]
 	public void ClickOpensAndClosesTheDoor()
@@ -32,17 +38,19 @@ public class DoorTests : SceneTest
 		Assert.False(w.isOpen);
 	}
 
-	[Fact]
-	public void ClickOnOtherObjectUsesItsAnimatorAndState()
+	[Theory]
+	[InlineData(Wyzwalacz.WyzwalaczOption.Wyzwalacz)]
+	[InlineData(Wyzwalacz.WyzwalaczOption.Wyzwalacz_oth_Obj_state)]
+	public void ClickOnOtherObjectUsesItsAnimatorAndState(Wyzwalacz.WyzwalaczOption option)
 	{
-		GameObject other = Make("Leaf", typeof(Animator), typeof(Wyzwalacz_othObj_state));
-		Wyzwalacz w = Door(other);
+		GameObject other = Leaf(option);
+		Wyzwalacz w = Door(other, option);
 		w.MouseDown();
-		Assert.True(Set(other, "open") && other.GetComponent<Wyzwalacz_othObj_state>().isOpen);
+		Assert.True(Set(other, "open") && Open(other));
 		Assert.False(Set(w.gameObject, "open") || w.isOpen);
 		w.MouseDown();
 		Assert.True(Set(other, "close"));
-		Assert.False(other.GetComponent<Wyzwalacz_othObj_state>().isOpen);
+		Assert.False(Open(other));
 	}
 
 	[Fact]
@@ -74,15 +82,11 @@ public class DoorTests : SceneTest
 	[InlineData(true, Wyzwalacz.WyzwalaczOption.Wyzwalacz_oth_Obj_state)]
 	public void TriggerEntryOpensOnce(bool onOther, Wyzwalacz.WyzwalaczOption option)
 	{
-		GameObject other = Make("Leaf", typeof(Animator), typeof(Wyzwalacz), typeof(Wyzwalacz_othObj_state));
-		other.SetActive(true);
-		Wyzwalacz w = Door(onOther ? other : null);
-		w.otherObjectWyzwalacz = option;
+		GameObject other = Leaf(option);
+		Wyzwalacz w = Door(onOther ? other : null, option);
 		GameObject opened = onOther ? other : w.gameObject;
 		Send(w, "OnTriggerEnter");
-		Assert.True(Set(opened, "open"));
-		Assert.True(option == Wyzwalacz.WyzwalaczOption.Wyzwalacz
-			? opened.GetComponent<Wyzwalacz>().isOpen : other.GetComponent<Wyzwalacz_othObj_state>().isOpen);
+		Assert.True(Set(opened, "open") && Open(opened));
 
 		Send(w, "OnTriggerEnter");
 		Assert.False(Set(opened, "close"));
@@ -111,11 +115,14 @@ public class DoorTests : SceneTest
 		cam.GetComponent<AnimationEvents>().openDoors(1);
 		Assert.False(w.isOpen);
 
-		GameObject other = Make("Leaf", typeof(Animator), typeof(Wyzwalacz_othObj_state));
-		other.GetComponent<Wyzwalacz_othObj_state>().isOpen = true;
+		GameObject other = Leaf(0);
+		other.GetComponent<Wyzwalacz>().isOpen = true;
 		Wyzwalacz second = Door(other);
 		second.OpenFromAnim();
 		Assert.False(Set(other, "open"));
+		other.GetComponent<Wyzwalacz>().isOpen = false;
+		second.OpenFromAnim();
+		Assert.True(Set(other, "open") && Open(other));
 	}
 
 	[Fact]
