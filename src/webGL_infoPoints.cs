@@ -88,28 +88,28 @@ public class webGL_infoPoints : MonoBehaviour {
 	}
 
 	void Setup() {
-		this.panel = (GameObject)Instantiate(this.panelTemp);
+		panel = (GameObject)Instantiate(panelTemp);
 		killed = false;
-		if ((bool)this.panel) {
-			this.panel.transform.SetParent(this.layer.transform, false);
-			this.panel.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
+		if (panel) {
+			panel.transform.SetParent(layer.transform, false);
+			panel.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
 			windowConfig = panel.GetComponent<DialogBoxConfig>();
 			windowConfig.Awake();
 			windowConfig.Start();
 			windowConfig.modeManager = modeManager;
 
-			this.texts = this.panel.GetComponentsInChildren<Text>();
-            this.images = this.panel.GetComponentsInChildren<Image>();
-			this.buttons = this.panel.GetComponentsInChildren<Button>();
+			texts = panel.GetComponentsInChildren<Text>();
+            images = panel.GetComponentsInChildren<Image>();
+			buttons = panel.GetComponentsInChildren<Button>();
 			// Relies on the template's child order: the first button is the background and the
 			// last is the close button.
-			this.buttons[0].onClick.AddListener(new UnityAction(this.BackgroundClick));
-			this.buttons[this.buttons.Length - 1].onClick.AddListener(new UnityAction(this.CloseWindow));
+			buttons[0].onClick.AddListener(BackgroundClick);
+			buttons[buttons.Length - 1].onClick.AddListener(CloseWindow);
 
 			// Indices follow the order of Text and Image children in panelTemp. Reordering the
 			// template shifts every mapping.
-			this.texts[13].text = productName;
-			this.texts[2].text = productDetails;
+			texts[13].text = productName;
+			texts[2].text = productDetails;
 			AssignItems(productType, texts[0]); // productType
 			AssignItems(companyName, texts[4]); // companyName
 			AssignItems(companyAdress, texts[5]); // companyAdress
@@ -125,7 +125,7 @@ public class webGL_infoPoints : MonoBehaviour {
 			AssignItems(productImage3, images[7]); // productImage3
 			AssignItems(companyLogo, images[10]); // companyLogo
 
-			this.windowConfig.Open();
+			windowConfig.Open();
 		}
 	}
 
@@ -146,10 +146,10 @@ public class webGL_infoPoints : MonoBehaviour {
 	public void MouseDown() {
 		// A click while a panel is open, or still closing, does not build a second one, nor
 		// pause the animation or set the hover icon.
-		if (!(bool)this.panelTemp || !killed) {
+		if (!panelTemp || !killed) {
 			return;
 		}
-		this.Setup();
+		Setup();
 
 		// Pauses only a camera animation that is playing in animation mode. CloseWindow re-enables
 		// it under the same check.
@@ -161,7 +161,7 @@ public class webGL_infoPoints : MonoBehaviour {
 	}
 
 	private void CloseWindow() {
-		this.windowConfig.Close();
+		windowConfig.Close();
         StartCoroutine("DestroyPanel");
 
 		if (playerManager.animatedCameras[playerManager.currentCameraAnimation]._animationIsPlaying && playerManager._inAnimationMode) {
@@ -172,15 +172,15 @@ public class webGL_infoPoints : MonoBehaviour {
 	}
 
 	private void BackgroundClick() {
-		if (this.windowConfig.canClickBackgroundToCancel)
-			this.CloseWindow();
+		if (windowConfig.canClickBackgroundToCancel)
+			CloseWindow();
 	}
 
 	IEnumerator DestroyPanel() {
 		// Waits for the close animation before destroying the panel. killed stays false until
 		// then.
-		yield return new WaitForSeconds(this.windowConfig.animationDuration);
-		Destroy(this.panel);
+		yield return new WaitForSeconds(windowConfig.animationDuration);
+		Destroy(panel);
 		killed = true;
 	}
 
