@@ -94,12 +94,12 @@ public class CameraMoveTouchscreen : MonoBehaviour
 
 			Quaternion yMinLimitOrbit = Quaternion.AngleAxis (yMinLimit, -target.right);
 			Quaternion yMaxLimitOrbit = Quaternion.AngleAxis (yMaxLimit, -target.right);
-			Vector3 v6 = target.position + transform.position;
-			Vector3 v7 = new Vector3 (0, v6.y, 0);
+			Vector3 positionSum = target.position + transform.position;
+			Vector3 verticalPart = new Vector3 (0, positionSum.y, 0);
 
 			Gizmos.color = Color.red;
-			Gizmos.DrawLine(target.position, yMinLimitOrbit * v7 * distance);
-			Gizmos.DrawLine(target.position, yMaxLimitOrbit * v7 * distance);
+			Gizmos.DrawLine(target.position, yMinLimitOrbit * verticalPart * distance);
+			Gizmos.DrawLine(target.position, yMaxLimitOrbit * verticalPart * distance);
 
 			Gizmos.color = Color.grey;
 			Gizmos.DrawWireSphere (target.position, distance);
