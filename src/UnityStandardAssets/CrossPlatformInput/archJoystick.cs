@@ -191,7 +191,7 @@ namespace UnityStandardAssets.CrossPlatformInput
                 newPos.y = yDelta;
             }
 			
-			transform.position = Vector3.ClampMagnitude(new Vector3(newPos.x, newPos.y, newPos.z), MovementRange) + m_StartPos;
+			transform.position = Vector3.ClampMagnitude(newPos, MovementRange) + m_StartPos;
 			
             UpdateVirtualAxes(transform.position);
         }

@@ -239,7 +239,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 					Vector2 delta = new Vector2 (m_CurrentPos.x - m_StartPos.x, m_CurrentPos.y - m_StartPos.y).normalized;
 					delta.x *= Xsensitivity;
 					delta.y *= Ysensitivity;
-					UpdateVirtualAxes (new Vector3 (delta.x, delta.y, 0));;
+					UpdateVirtualAxes (new Vector3 (delta.x, delta.y, 0));
 				}
 			}
 			if (enableSmoothMove && Input.touchCount == 1 && Input.GetTouch (0).phase == TouchPhase.Moved) {
@@ -280,7 +280,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 					Vector3 delta = new Vector3 (mt_CurrentPos.x - mt_StartPos.x, 0, mt_CurrentPos.y - mt_StartPos.y).normalized;
 					delta.x *= Xsensitivity;	
 					delta.z *= Zsensitivity;
-					UpdateVirtualAxes (new Vector3 (delta.x, 0, delta.z));
+					UpdateVirtualAxes (delta);
 				}
 			}
 		}
