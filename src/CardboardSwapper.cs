@@ -109,11 +109,11 @@ public class CardboardSwapper : MonoBehaviour
 		Destroy(FindObjectOfType<GvrPreRender>().gameObject);
 		Destroy(FindObjectOfType<GvrPostRender>().gameObject);
 		
-		GvrEye[] eye = FindObjectsOfType(typeof(GvrEye)) as GvrEye[];
+		GvrEye[] eyes = FindObjectsOfType(typeof(GvrEye)) as GvrEye[];
 		
-		foreach (GvrEye g in eye)
+		foreach (GvrEye eye in eyes)
 		{
-			Destroy (g.gameObject);
+			Destroy (eye.gameObject);
 		}
 
 		FindObjectOfType<GvrViewer>().gameObject.SetActive(false);
