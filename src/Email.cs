@@ -14,10 +14,9 @@ public class Email : MonoBehaviour
 	public void SendEmail()
 	{
 		// The address is not escaped, so it must already be valid inside a URL.
-		string email = eMail;
 		string subject = MyEscapeURL(eMailSubject);
 		string body = MyEscapeURL("My Body\r\nFull of non-escaped chars");
-		Application.OpenURL("mailto:" + email + "?subject=" + subject + "&body=" + body);
+		Application.OpenURL("mailto:" + eMail + "?subject=" + subject + "&body=" + body);
 	}
 
 	/// <summary>
