@@ -50,7 +50,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 		public Transform FPSCamera;
 		public UnityStandardAssets.Characters.FirstPerson.FirstPersonController FPSScript;
 		private float _startTime;
-		private bool _enabled;
+		private bool _stabilizingEnabled;
 
 		[Header("Deadzone")]
 		public bool enableDeadZone;
@@ -99,7 +99,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 
 		void Update()
 		{
-			if (_enabled)
+			if (_stabilizingEnabled)
 				StabilizeCam();
 		}
 
@@ -229,7 +229,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 
 		private void InitiateStabilizing(bool value)
 		{
-			_enabled = value;
+			_stabilizingEnabled = value;
 			_startTime = Time.time;
 		}
 
@@ -244,7 +244,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 			var percentageComplete = timer / duration;
 			
 			if (percentageComplete >= 1) {
-				_enabled = false;
+				_stabilizingEnabled = false;
 				FPSScript.m_MouseLook.m_CameraTargetRot = targetRotation;
 			} else {
 				FPSScript.m_MouseLook.m_CameraTargetRot = Quaternion.Slerp(FPSCamera.localRotation, targetRotation, percentageComplete);
